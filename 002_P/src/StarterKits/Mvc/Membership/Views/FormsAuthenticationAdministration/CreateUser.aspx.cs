@@ -1,0 +1,11 @@
+using System.Web.Mvc;
+
+namespace StarterKits.Mvc.Membership.Views.FormsAuthenticationAdministration
+{
+    /// <summary>
+    /// Untyped view; no model is passed.
+    /// </summary>
+    public class CreateUser : ViewPage
+    {
+    }
+}
