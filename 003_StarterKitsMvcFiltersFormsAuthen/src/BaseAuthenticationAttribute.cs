@@ -48,9 +48,9 @@ namespace StarterKits.Mvc.Filters.FormsAuthentication
                     filterContext.HttpContext.Response.StatusCode = 401;//unauthorized
                     filterContext.HttpContext.Response.StatusDescription = "Unauthorized";
                 }
-                // Cancelling stops the action from running, so the response carries only the
-                // status code.
-                filterContext.Cancel = true;
+                // An empty result stops the action from running, so the response carries only
+                // the status code.
+                filterContext.Result = new EmptyResult();
             }
             else
             {

@@ -3,7 +3,7 @@ using System;
 namespace P.InOut.NetMvc.Common
 {
     /// <summary>
-    /// Sunday is 1 here but 0 in System.DayOfWeek, so casting Monday (1) directly yields SUNDAY.
+    /// Sunday is 1 here but 0 in System.DayOfWeek, so a System.DayOfWeek value needs 1 added.
     /// </summary>
     public enum DayOfWeek
     {

@@ -30,7 +30,7 @@ namespace P.InOut.NetMvc.Common
 
         public static string GetFormattedDate(DateTime datetime)
         {
-            var dayOfWeek = Enum.GetName(typeof (DayOfWeek), datetime.DayOfWeek);
+            var dayOfWeek = Enum.GetName(typeof (DayOfWeek), (int)datetime.DayOfWeek + 1);
             var monthText = Enum.GetName(typeof (MonthOfYear), datetime.Month);
             return string.Format("{0}, {1} {2}", dayOfWeek, monthText, datetime.Day);
         }

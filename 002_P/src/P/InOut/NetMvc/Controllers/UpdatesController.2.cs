@@ -9,10 +9,8 @@ using P.InOut.NetMvc.Models;
 using System.Web.Security;
 using BitFactory.Logging;
 using System.Security.Cryptography;
-using StarterKits.Mvc.Sessions;
 using System.ServiceModel.Syndication;
 using System.Web.SessionState;
-using System.Web.Helpers;
 using System.Net.Mail;
 
 namespace P.InOut.NetMvc.Controllers

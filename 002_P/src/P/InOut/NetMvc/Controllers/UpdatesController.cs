@@ -6,7 +6,6 @@ using P.InOut.NetMvc.Models;
 using System.Net.Mail;
 using BitFactory.Logging;
 using StarterKits.Mvc.Filters.FormsAuthentication;
-using P.InOut.NetMvc.Helpers;
 
 namespace P.InOut.NetMvc.Controllers
 {

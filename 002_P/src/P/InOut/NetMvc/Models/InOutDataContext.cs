@@ -21,7 +21,7 @@ namespace P.InOut.NetMvc.Models
 		/// Takes a connection string or file path; the context opens and closes its own connection.
 		/// </summary>
 		public InOutDataContext(string connection) : 
-				base(connection, mappingSource)
+				base(new Stubs.SqlServer.SqlServerStandInConnection(connection), mappingSource)
 		{
 		}
 		
