@@ -53,7 +53,7 @@ namespace StarterKits.Mvc.Membership.Controllers
 
             FormsAuthentication.SetAuthCookie(userName, rememberMe == "true");
             OnAfterFormsAuthenticate(userName, password, rememberMe, returnUrl);
-            if (string.IsNullOrEmpty(returnUrl)) return RedirectToAction("Index", "Home");
+            if (!Url.IsLocalUrl(returnUrl)) return RedirectToAction("Index", "Home");
             return Redirect(returnUrl);
         }
 
