@@ -12,12 +12,12 @@ namespace Tests
             Site.NewUser(name);
             var site = new Site();
 
-            Site.Reply wrong = site.Open("FormsAuthentication/Login", "userName", name, "password", "wrong-password");
+            Site.Reply wrong = site.Post("FormsAuthentication/Login", "userName", name, "password", "wrong-password");
             Assert.Equal(200, wrong.Status);
             Assert.Contains("The user name or password is incorrect", wrong.Body);
             Assert.Contains("The user name or password is incorrect", Site.LastLog(name));
 
-            Site.Reply right = site.Open("FormsAuthentication/Login", "userName", name, "password", "secret1", "returnUrl", "/Updates");
+            Site.Reply right = site.Post("FormsAuthentication/Login", "userName", name, "password", "secret1", "returnUrl", "/Updates");
             Assert.Equal("/Updates", right.Location);
             Assert.Equal("Success", Site.LastLog(name));
             Assert.Equal(1, Site.Count("SELECT COUNT(*) FROM Logs WHERE UserName = @p0 AND Category = 'Authentication' AND Message = 'Success'", name));
@@ -32,10 +32,10 @@ namespace Tests
         {
             string name = Site.NewName("lock");
             var id = Site.NewUser(name);
-            for (int i = 0; i < 5; i++) new Site().Open("FormsAuthentication/Login", "userName", name, "password", "wrong-password");
-            Assert.Equal(200, new Site().Open("FormsAuthentication/Login", "userName", name, "password", "secret1").Status);
+            for (int i = 0; i < 5; i++) new Site().Post("FormsAuthentication/Login", "userName", name, "password", "wrong-password");
+            Assert.Equal(200, new Site().Post("FormsAuthentication/Login", "userName", name, "password", "secret1").Status);
 
-            Assert.Equal(302, Site.Administrator().Open("Security/UnlockUser/" + id, "x", "").Status);
+            Assert.Equal(302, Site.Administrator().Post("Security/UnlockUser/" + id).Status);
             Assert.Contains("Account Was Unlocked", Site.LastLog("administrator"));
             Site.SignIn(name, "secret1");
         }
@@ -47,24 +47,24 @@ namespace Tests
             Site.NewUser(name);
             string address = name + "@site.example";
 
-            Site.Reply reset = new Site().Open("FormsAuthentication/ResetPassword", "email", address);
+            Site.Reply reset = new Site().Post("FormsAuthentication/ResetPassword", "email", address);
             Assert.Contains("Your password has been mailed", reset.Body);
             string mail = Site.MailTo(address);
             string password = System.Text.RegularExpressions.Regex.Match(mail, name + ", your password is: (.*)\\.'").Groups[1].Value;
             Site.SignIn(name, password);
 
-            new Site().Open("FormsAuthentication/RetrievePassword", "email", address);
+            new Site().Post("FormsAuthentication/RetrievePassword", "email", address);
             Assert.Contains(name + ", your password is: ", Site.MailTo(address, 2));
 
             string unknown = Site.NewName("nobody") + "@site.example";
-            Assert.Contains("No account has that email address.", new Site().Open("FormsAuthentication/ResetPassword", "email", unknown).Body);
+            Assert.Contains("No account has that email address.", new Site().Post("FormsAuthentication/ResetPassword", "email", unknown).Body);
             Assert.Null(Site.MailTo(unknown, 1, 2));
         }
 
         [Fact]
         public void GetUserIdAnswersTheSignedInUserAsJson()
         {
-            Site.Reply reply = Site.Administrator().Open("FormsAuthentication/GetUserId");
+            Site.Reply reply = Site.Administrator().Post("FormsAuthentication/GetUserId");
             Assert.Contains("\"UserName\":\"administrator\"", reply.Body);
             Assert.Contains("\"ProviderUserKey\":\"" + Site.Scalar("SELECT UserId FROM aspnet_Users WHERE UserName = 'administrator'") + "\"", reply.Body);
         }

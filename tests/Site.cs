@@ -40,20 +40,30 @@ namespace Tests
             public string Body;
         }
 
-        /// <summary>GETs the path, or POSTs it when form fields (name, value, name, value, ...) are given.</summary>
-        public Reply Open(string path, params string[] form)
+        public Reply Open(string path)
+        {
+            return Send(path, null);
+        }
+
+        /// <summary>POSTs the form fields (name, value, name, value, ...) to the path.</summary>
+        public Reply Post(string path, params string[] form)
+        {
+            var pairs = new List<string>();
+            for (int i = 0; i < form.Length; i += 2) pairs.Add(form[i] + "=" + Uri.EscapeDataString(form[i + 1]));
+            return Send(path, string.Join("&", pairs));
+        }
+
+        private Reply Send(string path, string form)
         {
             var request = (HttpWebRequest)WebRequest.Create(Root + path);
             request.CookieContainer = cookies;
             request.AllowAutoRedirect = false;
             request.Timeout = 120000;
-            if (form.Length > 0 || path.Contains("/Get"))
+            if (form != null)
             {
                 request.Method = "POST";
                 request.ContentType = "application/x-www-form-urlencoded";
-                var pairs = new List<string>();
-                for (int i = 0; i < form.Length; i += 2) pairs.Add(form[i] + "=" + Uri.EscapeDataString(form[i + 1]));
-                byte[] body = Encoding.UTF8.GetBytes(string.Join("&", pairs));
+                byte[] body = Encoding.UTF8.GetBytes(form);
                 using (var stream = request.GetRequestStream()) stream.Write(body, 0, body.Length);
             }
             HttpWebResponse response;
@@ -69,7 +79,7 @@ namespace Tests
         public static Site SignIn(string userName, string password)
         {
             var site = new Site();
-            Reply reply = site.Open("FormsAuthentication/Login", "userName", userName, "password", password);
+            Reply reply = site.Post("FormsAuthentication/Login", "userName", userName, "password", password);
             Assert.True(reply.Status == 302, "sign-in of " + userName + " failed: " + reply.Body);
             return site;
         }
@@ -88,10 +98,10 @@ namespace Tests
         public static Guid NewUser(string userName, string password = "secret1")
         {
             var admin = Administrator();
-            Reply created = admin.Open("Security/CreateUser", "userName", userName, "emailAddress", userName + "@site.example", "password", password, "passwordConfirm", password);
+            Reply created = admin.Post("Security/CreateUser", "userName", userName, "emailAddress", userName + "@site.example", "password", password, "passwordConfirm", password);
             Assert.Equal(302, created.Status);
             Guid id = (Guid)Scalar("SELECT UserId FROM aspnet_Users WHERE UserName = @p0", userName);
-            Assert.Equal(302, admin.Open("Security/AddUserToTeam/" + id, "teamName", "Default Team").Status);
+            Assert.Equal(302, admin.Post("Security/AddUserToTeam/" + id, "teamName", "Default Team").Status);
             return id;
         }
 
