@@ -139,6 +139,12 @@ namespace Stubs.SqlServer
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) { return Prepared().ExecuteReader(behavior); }
         public override int ExecuteNonQuery() { return Prepared().ExecuteNonQuery(); }
         public override object ExecuteScalar() { return Prepared().ExecuteScalar(); }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) inner.Dispose();
+            base.Dispose(disposing);
+        }
     }
 
     /// <summary>Stand-in for a SQL Server transaction: its Connection is the stand-in connection, as LINQ to SQL checks.</summary>
