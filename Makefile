@@ -28,7 +28,7 @@ up:
 	python3 -u -m smtpd -n -c DebuggingServer 127.0.0.1:25 > $(RUN)/smtp.log 2>&1 & echo $$! > $(RUN)/smtp.pid
 	mono /usr/lib/mono/4.5/fastcgi-mono-server4.exe /applications=/:$(CURDIR)/$(WEB) /socket=tcp:127.0.0.1:9000 > $(RUN)/fastcgi.log 2>&1 & echo $$! > $(RUN)/fastcgi.pid
 	$(NGINX)
-	for i in $$(seq 120); do curl -s -o /dev/null http://127.0.0.1:8080/Home/About && exit 0; sleep 1; done; exit 1
+	for i in $$(seq 120); do curl -sf -o /dev/null http://127.0.0.1:8080/Home/About && exit 0; sleep 1; done; exit 1
 
 down:
 	-$(NGINX) -s stop

@@ -26,7 +26,7 @@ namespace Tests
             Assert.Equal("User: " + name + " Added To Team: Default Team", Site.LastLog("administrator"));
             Assert.Equal(1, Site.Count("SELECT COUNT(*) FROM Logs WHERE Message = @p0 AND Category = 'Administration'", "User: " + name + " Created"));
             Assert.Equal("I'm New", Site.Scalar("SELECT Status FROM Profiles WHERE UserId = @p0", id));
-            Assert.Equal("Someone just created my account!", Site.Scalar("SELECT UpdateText FROM Updates WHERE UserId = @p0", id));
+            Assert.Contains("\"UserName\":\"" + name + "\",\"UpdateText\":\"Someone just created my account!\"", admin.Post("Updates/Get").Body);
             Assert.Equal(1, Site.Count("SELECT COUNT(*) FROM aspnet_UsersInRoles ur JOIN aspnet_Roles r ON r.RoleId = ur.RoleId WHERE ur.UserId = @p0 AND r.RoleName = 'User'", id));
 
             string details = admin.Open("Security/UserDetails/" + id).Body;

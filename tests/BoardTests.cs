@@ -36,7 +36,7 @@ namespace Tests
             Assert.Contains("<h3>Latest updates</h3>", board.Body);
             Assert.Contains("Scripts/board.js", board.Body);
             Assert.Contains("\"Status\":200", me.Post("Updates/Get").Body);
-            Assert.Contains("\"Status\":200", me.Post("Updates/GetProfiles", "lastStatus", "0").Body);
+            Assert.Contains("\"UserName\":\"" + name + "\",\"Status\":\"I&#39;m New\"", me.Post("Updates/GetProfiles", "lastStatus", "-1").Body);
             Assert.Equal(200, me.Open("Scripts/board.js").Status);
         }
 
@@ -44,12 +44,12 @@ namespace Tests
         public void PostedUpdateIsSeenByTeammatesThroughGetAndItsActivities()
         {
             long before = DateTime.Now.Ticks;
-            Assert.Equal("/Updates", me.Post("Updates/InsertUpdate", "UpdateText", "hello from " + name).Location);
+            Assert.Equal("/Updates", me.Post("Updates/InsertUpdate", "UpdateText", "hello <b>from</b> " + name).Location);
             int update = LastUpdateId(id);
             Assert.Equal("Insert", Activities(update));
 
             var teammate = Site.Administrator();
-            Assert.Contains("\"UpdateText\":\"hello from " + name + "\"", teammate.Post("Updates/Get").Body);
+            Assert.Contains("\"UpdateText\":\"hello &lt;b&gt;from&lt;/b&gt; " + name + "\"", teammate.Post("Updates/Get").Body);
             Assert.Contains("\"Id\":" + update + ",\"Activity\":\"Insert\"", teammate.Post("Updates/Get", "lastPartial", before.ToString()).Body);
             Assert.DoesNotContain("\"Id\":" + update + ",", teammate.Post("Updates/Get", "lastPartial", DateTime.Now.Ticks.ToString()).Body);
         }
@@ -80,9 +80,9 @@ namespace Tests
         public void StatusTextAndInOutOfficeRemoteReachTheTeamThroughGetProfiles()
         {
             long before = DateTime.Now.Ticks;
-            me.Post("Updates/UpdateStatus", "StatusText", "at lunch");
+            me.Post("Updates/UpdateStatus", "StatusText", "at <i>lunch</i>");
             string profiles = me.Post("Updates/GetProfiles", "lastStatus", before.ToString()).Body;
-            Assert.Contains("\"UserName\":\"" + name + "\",\"Status\":\"at lunch\",\"InStatus\":false,\"OfficeStatus\":false", profiles);
+            Assert.Contains("\"UserName\":\"" + name + "\",\"Status\":\"at &lt;i&gt;lunch&lt;/i&gt;\",\"InStatus\":false,\"OfficeStatus\":false", profiles);
 
             me.Post("Updates/UpdateInOutStatus", "InStatus", "In", "OfficeStatus", "Office");
             Assert.Equal(1, Site.Count("SELECT COUNT(*) FROM Profiles WHERE UserId = @p0 AND InStatus = 1 AND OfficeStatus = 1", id));

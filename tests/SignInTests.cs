@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -50,7 +51,8 @@ namespace Tests
             Site.Reply reset = new Site().Post("FormsAuthentication/ResetPassword", "email", address);
             Assert.Contains("Your password has been mailed", reset.Body);
             string mail = Site.MailTo(address);
-            string password = System.Text.RegularExpressions.Regex.Match(mail, name + ", your password is: (.*)\\.'").Groups[1].Value;
+            // The SMTP server prints each line as a Python bytes literal, escaping quotes and backslashes.
+            string password = Regex.Unescape(Regex.Match(mail, "b(['\"])" + name + ", your password is: (.*)\\.\\1").Groups[2].Value);
             Site.SignIn(name, password);
 
             new Site().Post("FormsAuthentication/RetrievePassword", "email", address);

@@ -17,6 +17,7 @@ using P.InOut.NetMvc.Logging;
 
 namespace P.InOut.NetMvc.Controllers
 {
+    [ValidateInput(false)]
     public class FormsAuthenticationAdministrationController : BaseFormsAuthenticationAdministrationController
     {
 
@@ -344,7 +345,8 @@ namespace P.InOut.NetMvc.Controllers
                           {
                               DateTimeEntered = DateTime.Now,
                               UserId = (Guid)user.ProviderUserKey,
-                              UpdateText = "Someone just created my account!"
+                              UpdateText = "Someone just created my account!",
+                              Active = true
                           };
                         dc.Updates.InsertOnSubmit(u);
                         dc.SubmitChanges();

@@ -15,6 +15,7 @@ using System.Net.Mail;
 
 namespace P.InOut.NetMvc.Controllers
 {
+    [ValidateInput(false)]
     public class UpdatesController : Controller
     {
         public UpdatesController()

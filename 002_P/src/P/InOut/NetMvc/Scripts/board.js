@@ -1,6 +1,6 @@
 // The board: lists the team's updates and statuses, then polls for what changed since.
 (function () {
-    var lastPartial = null, lastStatus = 0;
+    var lastPartial = null, lastStatus = -1;
 
     function post(action, data, done) {
         var request = new XMLHttpRequest();
