@@ -10,7 +10,7 @@ namespace Tests
         public void SignInLogsEachAttemptAndSignOutEndsTheSession()
         {
             string name = Site.NewName("sign");
-            Site.NewUser(name);
+            Site.NewUser(name, "s&#1<b>");
             var site = new Site();
 
             Site.Reply wrong = site.Post("FormsAuthentication/Login", "userName", name, "password", "wrong-password");
@@ -18,7 +18,7 @@ namespace Tests
             Assert.Contains("The user name or password is incorrect", wrong.Body);
             Assert.Contains("The user name or password is incorrect", Site.LastLog(name));
 
-            Site.Reply right = site.Post("FormsAuthentication/Login", "userName", name, "password", "secret1", "returnUrl", "/Updates");
+            Site.Reply right = site.Post("FormsAuthentication/Login", "userName", name, "password", "s&#1<b>", "returnUrl", "/Updates");
             Assert.Equal("/Updates", right.Location);
             Assert.Equal("Success", Site.LastLog(name));
             Assert.Equal(1, Site.Count("SELECT COUNT(*) FROM Logs WHERE UserName = @p0 AND Category = 'Authentication' AND Message = 'Success'", name));

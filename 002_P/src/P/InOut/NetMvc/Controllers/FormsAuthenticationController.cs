@@ -13,6 +13,7 @@ using BitFactory.Logging;
 
 namespace P.InOut.NetMvc.Controllers
 {
+    [ValidateInput(false)]
     public class FormsAuthenticationController : BaseFormsAuthenticationController
     {
         private const string SMTP_SERVER    = "localhost";    // Change this to your SMTP server
