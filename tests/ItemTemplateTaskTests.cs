@@ -14,18 +14,22 @@ namespace Tests
         {
             string example = Path.Combine(Site.RepositoryRoot, "001_BuildTasks", "example");
             string zip = Path.Combine(example, "ExampleController.zip");
-            File.Delete(zip);
 
-            var msbuild = Process.Start(new ProcessStartInfo("dotnet", "msbuild Example.proj")
+            void Run(string project)
             {
-                WorkingDirectory = example,
-                UseShellExecute = false,
-                RedirectStandardOutput = true
-            });
-            string output = msbuild.StandardOutput.ReadToEnd();
-            msbuild.WaitForExit();
-            Assert.True(msbuild.ExitCode == 0, output);
+                File.Delete(zip);
+                var msbuild = Process.Start(new ProcessStartInfo("dotnet", "msbuild " + project)
+                {
+                    WorkingDirectory = example,
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true
+                });
+                string output = msbuild.StandardOutput.ReadToEnd();
+                msbuild.WaitForExit();
+                Assert.True(msbuild.ExitCode == 0, output);
+            }
 
+            Run("Example.proj");
             using (var archive = ZipFile.OpenRead(zip))
             {
                 Assert.Equal(new[] { "ExampleController.cs", "MyTemplate.vstemplate", "TemplateIcon.txt" }, archive.Entries.Select(e => e.Name).OrderBy(n => n));
@@ -37,6 +41,14 @@ namespace Tests
                 Assert.Contains("<Assembly>System.Web.Mvc</Assembly>", template);
                 Assert.Contains("<DefaultName>Controller.cs</DefaultName>", template);
             }
+
+            // References is optional.
+            string noReferences = Path.Combine(example, "NoReferences.proj");
+            File.WriteAllLines(noReferences, File.ReadAllLines(Path.Combine(example, "Example.proj")).Where(line => !line.Contains("References=")));
+            try { Run("NoReferences.proj"); }
+            finally { File.Delete(noReferences); }
+            using (var archive = ZipFile.OpenRead(zip))
+                Assert.Contains("<References />", new StreamReader(archive.GetEntry("MyTemplate.vstemplate").Open()).ReadToEnd());
         }
     }
 }

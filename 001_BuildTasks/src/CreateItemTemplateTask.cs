@@ -124,9 +124,8 @@ namespace BuildTasks
 
             XElement references = new XElement(xmlns + "References");
 
-            // References has no Required attribute, but it is iterated without a null check, so
-            // leaving it unset throws.
-            foreach (var reference in References)
+            // References is optional: left unset, the template lists no references.
+            foreach (var reference in References ?? new ITaskItem[0])
             {
                 references.Add(new XElement(xmlns + "Reference",
                     new XElement(xmlns + "Assembly", new XText(reference.ItemSpec))));
