@@ -15,7 +15,15 @@ namespace Tests
             Assert.Contains("/Security/Users", admin.Open("Security").Body);
             string name = Site.NewName("plain");
             Site.NewUser(name);
-            Assert.Equal(403, Site.SignIn(name, "secret1").Open("Security").Status);
+            var user = Site.SignIn(name, "secret1");
+            Assert.Equal(403, user.Open("Security").Status);
+
+            Guid other = Site.NewUser(Site.NewName("other"));
+            Assert.Equal(403, user.Post("Security/DeleteUser/" + other).Status);
+            Assert.Equal(1, Site.Count("SELECT COUNT(*) FROM Profiles WHERE UserId = @p0", other));
+            string team = Site.NewName("team");
+            Assert.Equal(403, user.Post("Security/CreateTeam", "teamName", team).Status);
+            Assert.Equal(0, Site.Count("SELECT COUNT(*) FROM Teams WHERE Description = @p0", team));
         }
 
         [Fact]

@@ -13,6 +13,7 @@ namespace Tests
         {
             Assert.Equal("&lt;b&gt;hi&lt;/b&gt;", Utilities.FormatText("<b>hi</b>"));
             Assert.Equal("see <a href=\"http://example.com\" title=\"example.com\">example.com</a>", Utilities.FormatText("see example.com"));
+            Assert.Equal("see <a href=\"https://example.com\" title=\"https://example.com\">https://example.com</a>", Utilities.FormatText("see https://example.com"));
             Assert.Equal("fine<span class=\"emoticon\"> :)</span>", Utilities.FormatText("fine :)"));
             Assert.Equal("one<br />two", Utilities.FormatText("one\ntwo"));
         }

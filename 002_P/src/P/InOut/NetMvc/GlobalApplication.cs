@@ -52,7 +52,7 @@ namespace P.InOut.NetMvc
                 MembershipUserCollection users = Membership.GetAllUsers();
                 if (users.Count == 0)
                 {
-                    Membership.CreateUser("administrator", "password", "admin@site.example");
+                    Membership.CreateUser("administrator", Properties.Settings.Default.administratorPassword, "admin@site.example");
                     Roles.AddUserToRole("administrator", "Administrator");
 
                     var admin = Membership.GetUser("administrator");

@@ -41,7 +41,7 @@ namespace P.InOut.NetMvc.Common
             text = HttpUtility.HtmlEncode(text);
 
             //Convert HTML return tags to new line and carriage returns
-            text = Regex.Replace(text, @"(<br>|<br />)", "\n", RegexOptions.IgnoreCase);
+            text = Regex.Replace(text, @"(&lt;br&gt;|&lt;br /&gt;)", "\n", RegexOptions.IgnoreCase);
 
             //Replace remaining HTML encoded characters
             text = Regex.Replace(text, @"&quot;", "\"");
@@ -58,7 +58,7 @@ namespace P.InOut.NetMvc.Common
             text = Regex.Replace(text, @"￫", ">");
 
             //Add protocol to unqualified href links
-            text = Regex.Replace(text, @"<a\s+href=""(?!http://)", "<a href=\"http://", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            text = Regex.Replace(text, @"<a\s+href=""(?!https?://)", "<a href=\"http://", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
             //Encode quotes used in hyperlink tags
             text = Regex.Replace(text, @"""", "&quot;");

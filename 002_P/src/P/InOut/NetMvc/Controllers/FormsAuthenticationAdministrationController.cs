@@ -48,6 +48,7 @@ namespace P.InOut.NetMvc.Controllers
             }
         }
 
+        [RequiresRole(Role = "Administrator")]
         public ActionResult DeleteUser(Guid id)
         {
             using (InOutDataContext dc = new InOutDataContext(Settings.Default.dbConn))
@@ -97,6 +98,7 @@ namespace P.InOut.NetMvc.Controllers
         }
 
 
+        [RequiresAuthentication]
         public virtual ActionResult UpdateMyProfile()
         {
             using (InOutDataContext dc = new InOutDataContext(Settings.Default.dbConn))
@@ -193,6 +195,7 @@ namespace P.InOut.NetMvc.Controllers
         }
 
 
+        [RequiresRole(Role = "Administrator")]
         public virtual ActionResult CreateTeam(string teamName)
         {
             MembershipUser user = Membership.GetUser();
@@ -354,8 +357,10 @@ namespace P.InOut.NetMvc.Controllers
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                OnCreateUserError(userName, emailAddress, password, passwordConfirm, passwordQuestion, passwordAnswer, ex.Message);
+                throw;
             }
         }
 

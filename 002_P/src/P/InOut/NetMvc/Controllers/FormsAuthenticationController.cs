@@ -62,9 +62,11 @@ namespace P.InOut.NetMvc.Controllers
 
         private void SendMessage(string to, string from, string subject, string body)
         {
-            MailMessage msg = new MailMessage(from, to, subject, body);
-            SmtpClient client = new SmtpClient(SMTP_SERVER, SMTP_PORT);
-            client.Send(msg);
+            using (MailMessage msg = new MailMessage(from, to, subject, body))
+            using (SmtpClient client = new SmtpClient(SMTP_SERVER, SMTP_PORT))
+            {
+                client.Send(msg);
+            }
         }
     }
 }

@@ -114,6 +114,8 @@ namespace P.InOut.NetMvc.Controllers
                 MembershipUser user = (System.Web.Security.Membership.GetUser());
                 Profile profile = db.Profiles.Single(p => p.UserId == (Guid)user.ProviderUserKey);
 
+                OnBeforeUpdateInOutStatus();
+
                 // check the status - in or out
                 string inOut = Request.Form["InStatus"];
                 bool boolIn = false;
@@ -148,6 +150,8 @@ namespace P.InOut.NetMvc.Controllers
 
                     db.SubmitChanges();
                 }
+
+                OnAfterUpdateInOutStatus();
 
                 return RedirectToAction("Index", "Updates");
             }
@@ -276,6 +280,7 @@ namespace P.InOut.NetMvc.Controllers
 
                 if ((Guid)user.ProviderUserKey == update.UserId)
                 {
+                    OnBeforeDeleteUpdate();
                     update.Active = false;
                     UpdateActivity ua = new UpdateActivity()
                     {
@@ -286,6 +291,7 @@ namespace P.InOut.NetMvc.Controllers
                     };
                     db.UpdateActivities.InsertOnSubmit(ua);
                     db.SubmitChanges();
+                    OnAfterDeleteUpdate();
                 }
 
                 return RedirectToAction("Index", "Updates");

@@ -71,7 +71,7 @@ namespace P.InOut.NetMvc.Models
 			{
 				if ((this._UserId != value))
 				{
-					if (this._Aspnet_Membership.HasLoadedOrAssignedValue)
+					if (this._Aspnet_Membership.HasLoadedOrAssignedValue || this._User.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}

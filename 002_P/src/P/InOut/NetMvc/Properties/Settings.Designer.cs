@@ -23,5 +23,14 @@ namespace P.InOut.NetMvc.Properties
                 return ((string)(this["dbConn"]));
             }
         }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("password")]
+        public string administratorPassword {
+            get {
+                return ((string)(this["administratorPassword"]));
+            }
+        }
     }
 }

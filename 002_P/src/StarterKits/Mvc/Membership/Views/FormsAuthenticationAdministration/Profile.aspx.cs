@@ -10,7 +10,7 @@ namespace StarterKits.Mvc.Membership.Views.FormsAuthenticationAdministration
         /// </summary>
         private void Page_Load()
         {
-            Title = "My Profile" + ViewData.Model.User.UserName;
+            Title = "My Profile - " + ViewData.Model.User.UserName;
         }
     }
 }

@@ -6,7 +6,7 @@ using StarterKits.Mvc.Membership.ComponentControllers;
 
 namespace P.InOut.NetMvc.Components.WindowsLiveComponent.Views
 {
-    public partial class LoginStatus : ViewPage<WindowsLiveComponentController.SignInViewData>
+    public partial class LoginStatus : ViewUserControl<WindowsLiveComponentController.SignInViewData>
     {
     }
 }
