@@ -2,7 +2,7 @@
 # build: the web application (with stubs/ and the filters) and the MSBuild task.
 # start: serves the application at http://127.0.0.1:8080/ until stopped (Ctrl-C).
 # test:  builds, starts the services, runs the tests, stops the services.
-WEB := 002_P/src/P/InOut/NetMvc
+WEB := src/P/InOut/NetMvc
 RUN := $(CURDIR)/.run
 NGINX := nginx -c $(CURDIR)/nginx.conf -p $(RUN)/
 
@@ -14,10 +14,10 @@ setup:
 
 build:
 	dotnet build $(WEB)/P.InOut.NetMvc.csproj
-	dotnet build 001_BuildTasks/BuildTasks.csproj
+	dotnet build src/BuildTasks/BuildTasks.csproj
 
 example: build
-	dotnet msbuild 001_BuildTasks/example/Example.proj
+	dotnet msbuild src/BuildTasks/example/Example.proj
 
 # Starts MariaDB (loading the schema when the InOut database is missing), an SMTP server that
 # prints each mail into .run/smtp.log, the Mono FastCGI server and nginx.

@@ -12,7 +12,7 @@ namespace Tests
         [Fact]
         public void TheExampleProjectMakesATemplateZip()
         {
-            string example = Path.Combine(Site.RepositoryRoot, "001_BuildTasks", "example");
+            string example = Path.Combine(Site.RepositoryRoot, "src", "BuildTasks", "example");
             string zip = Path.Combine(example, "ExampleController.zip");
 
             void Run(string project)
