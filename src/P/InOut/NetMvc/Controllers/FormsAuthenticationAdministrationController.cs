@@ -9,7 +9,6 @@ using P.InOut.NetMvc.Models;
 using BitFactory.Logging;
 using System.Linq;
 using System.Collections.Generic;
-using Generic = System.Collections.Generic;
 
 using System.Data.Linq;
 using P.InOut.NetMvc.Properties;
@@ -232,7 +231,7 @@ namespace P.InOut.NetMvc.Controllers
                 t.Name = teamName;
                 var members = dc.MemberTeams.Where(m => m.Team.Description == teamName)
                     .OrderBy(m => m.Aspnet_Membership.Aspnet_User.UserName).Select(m => m.Aspnet_Membership).ToList();
-                t.Users = new Generic.List<MembershipUser>();
+                t.Users = new List<MembershipUser>();
                 foreach (var membership in members)
                 {
                     var member = Membership.GetUser(membership.UserId);

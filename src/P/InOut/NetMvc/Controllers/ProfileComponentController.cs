@@ -32,8 +32,6 @@ namespace P.InOut.NetMvc.Controllers
         /// </summary>
         public virtual void DetailStatus(Guid id)
         {
-            MembershipUser user = Membership.GetUser(this.Context.HttpContext.User.Identity.Name);
-            
             using (InOutDataContext db = new InOutDataContext(Settings.Default.dbConn))
             {
                 Profile oProf = db.Profiles.Single(p => p.UserId == id);

@@ -80,7 +80,6 @@ namespace P.InOut.NetMvc.Controllers
         }
         public void UserUpdates(Guid id)
         {
-            var user = Membership.GetUser(id);
             using (InOutDataContext db = new InOutDataContext(Properties.Settings.Default.dbConn))
             {
                 var latest = (from u in db.Updates

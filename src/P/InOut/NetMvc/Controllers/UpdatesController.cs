@@ -6,6 +6,7 @@ using System.Web.Mvc;
 using StarterKits.Mvc.Filters.FormsAuthentication;
 using StarterKits.Mvc.Membership;
 using P.InOut.NetMvc.Models;
+using P.InOut.NetMvc.Properties;
 using System.Web.Security;
 using BitFactory.Logging;
 using System.Security.Cryptography;
@@ -26,17 +27,14 @@ namespace P.InOut.NetMvc.Controllers
         [RequiresAuthenticationAttribute]
         public ActionResult Index()
         {
-            using (P.InOut.NetMvc.Models.InOutDataContext db = new InOutDataContext(P.InOut.NetMvc.Properties.Settings.Default.dbConn))
-            {
-                return View("Index");
-            }
+            return View("Index");
         }
 
         [RequiresAuthenticationAttribute]
         public JsonResult Get()
         {
-            MembershipUser user = (System.Web.Security.Membership.GetUser(User.Identity.Name));
-            P.InOut.NetMvc.Models.InOutDataContext db = new InOutDataContext(P.InOut.NetMvc.Properties.Settings.Default.dbConn);
+            MembershipUser user = Membership.GetUser(User.Identity.Name);
+            InOutDataContext db = new InOutDataContext(Settings.Default.dbConn);
 
             // whose updates do we want to see?
             List<Team> memberOf = db.MemberTeams.Where(t => t.UserId == (Guid)user.ProviderUserKey).Select(t => t.Team).ToList();
@@ -66,10 +64,10 @@ namespace P.InOut.NetMvc.Controllers
             string lastString = Request.Params["lastStatus"];
             long lastRequest = long.Parse(lastString);
 
-            MembershipUser user = (System.Web.Security.Membership.GetUser(User.Identity.Name));
+            MembershipUser user = Membership.GetUser(User.Identity.Name);
 
             // whose profiles do we want to see?
-            P.InOut.NetMvc.Models.InOutDataContext db = new InOutDataContext(P.InOut.NetMvc.Properties.Settings.Default.dbConn);
+            InOutDataContext db = new InOutDataContext(Settings.Default.dbConn);
 
             List<Team> memberOf = db.MemberTeams.Where(t => t.UserId == (Guid)user.ProviderUserKey).Select(t => t.Team).ToList();
             List<Guid> teamMembers = db.MemberTeams.Where(t => memberOf.Contains(t.Team)).Select(t => t.UserId).ToList();
@@ -82,7 +80,7 @@ namespace P.InOut.NetMvc.Controllers
         [RequiresAuthenticationAttribute]
         public ActionResult UserDetail(Guid id)
         {
-            P.InOut.NetMvc.Models.InOutDataContext db = new InOutDataContext(P.InOut.NetMvc.Properties.Settings.Default.dbConn);
+            InOutDataContext db = new InOutDataContext(Settings.Default.dbConn);
            
             try
             {
@@ -108,10 +106,10 @@ namespace P.InOut.NetMvc.Controllers
         [RequiresAuthenticationAttribute]
         public virtual ActionResult UpdateInOutStatus()
         {
-            using (P.InOut.NetMvc.Models.InOutDataContext db = new InOutDataContext(P.InOut.NetMvc.Properties.Settings.Default.dbConn))
+            using (InOutDataContext db = new InOutDataContext(Settings.Default.dbConn))
             {
                 // get the profile
-                MembershipUser user = (System.Web.Security.Membership.GetUser());
+                MembershipUser user = Membership.GetUser();
                 Profile profile = db.Profiles.Single(p => p.UserId == (Guid)user.ProviderUserKey);
 
                 OnBeforeUpdateInOutStatus();
@@ -166,10 +164,10 @@ namespace P.InOut.NetMvc.Controllers
         [RequiresAuthenticationAttribute]
         public virtual ActionResult UpdateStatus()
         {
-            using (P.InOut.NetMvc.Models.InOutDataContext db = new InOutDataContext(P.InOut.NetMvc.Properties.Settings.Default.dbConn))
+            using (InOutDataContext db = new InOutDataContext(Settings.Default.dbConn))
             {
                 // get the profile
-                MembershipUser user = (System.Web.Security.Membership.GetUser());
+                MembershipUser user = Membership.GetUser();
                 Profile profile = db.Profiles.Single(p => p.UserId == (Guid)user.ProviderUserKey);
 
                 OnBeforeUpdateStatus(); 
@@ -196,9 +194,9 @@ namespace P.InOut.NetMvc.Controllers
         [RequiresAuthenticationAttribute]
         public virtual ActionResult InsertUpdate()
         {
-            using (P.InOut.NetMvc.Models.InOutDataContext db = new InOutDataContext(P.InOut.NetMvc.Properties.Settings.Default.dbConn))
+            using (InOutDataContext db = new InOutDataContext(Settings.Default.dbConn))
             {
-                MembershipUser user = (System.Web.Security.Membership.GetUser());
+                MembershipUser user = Membership.GetUser();
                 
                 OnBeforeInsertUpdate();
 
@@ -238,10 +236,10 @@ namespace P.InOut.NetMvc.Controllers
         [RequiresAuthenticationAttribute]
         public virtual ActionResult SaveEdit(int id)
         {
-            using (P.InOut.NetMvc.Models.InOutDataContext db = new InOutDataContext(P.InOut.NetMvc.Properties.Settings.Default.dbConn))
+            using (InOutDataContext db = new InOutDataContext(Settings.Default.dbConn))
             {
                 Update update = db.Updates.Single(u => u.Id == id);
-                MembershipUser user = (System.Web.Security.Membership.GetUser());
+                MembershipUser user = Membership.GetUser();
 
                 if ((Guid)user.ProviderUserKey == update.UserId)
                 {
@@ -273,10 +271,10 @@ namespace P.InOut.NetMvc.Controllers
         [RequiresAuthenticationAttribute]
         public virtual ActionResult DeleteUpdate(int id)
         {
-            using (P.InOut.NetMvc.Models.InOutDataContext db = new InOutDataContext(P.InOut.NetMvc.Properties.Settings.Default.dbConn))
+            using (InOutDataContext db = new InOutDataContext(Settings.Default.dbConn))
             {
                 Update update = db.Updates.Single(u => u.Id == id);
-                MembershipUser user = (System.Web.Security.Membership.GetUser());
+                MembershipUser user = Membership.GetUser();
 
                 if ((Guid)user.ProviderUserKey == update.UserId)
                 {

@@ -59,9 +59,7 @@ namespace P.InOut.NetMvc.Logging
             logEntry.Date = datetime;
             logEntry.Severity = severity;
 
-            bool retVal = false;
-            retVal = DoLog(logEntry);
-            return retVal;
+            return DoLog(logEntry);
         }
 
         /// <summary>
@@ -85,9 +83,7 @@ namespace P.InOut.NetMvc.Logging
             logEntry.Severity = severity;
             logEntry.UserName = userName;
 
-            bool retVal = false;
-            retVal = DoLog(logEntry);
-            return retVal;
+            return DoLog(logEntry);
         }
     }
 }

@@ -5,7 +5,7 @@ namespace P.InOut.NetMvc.Logging
     /// <summary>
     /// An InOut LogEntry used by the AppLogManager.
     /// </summary>
-    public class InOutLogEntry : BitFactory.Logging.LogEntry
+    public class InOutLogEntry : LogEntry
     {
         private string _userName;
         public string UserName

@@ -6,7 +6,7 @@ namespace P.InOut.NetMvc.Components.FormsAuthenticationComponent.Views
     /// <summary>
     /// Typed to the starter kit's LoginStatusData.
     /// </summary>
-    public class LoginStatus : ViewPage<StarterKits.Mvc.Membership.ComponentControllers.LoginStatusData>
+    public class LoginStatus : ViewPage<LoginStatusData>
     {
     }
 }
