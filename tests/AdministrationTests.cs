@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J13 to J19: the administration pages, signed in as administrator, and their Logs rows.</summary>
+    /// <summary>The administration pages, signed in as administrator, and their Logs rows.</summary>
     public class AdministrationTests
     {
         private readonly Site admin = Site.Administrator();

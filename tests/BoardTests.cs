@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J5 to J11: the board, as two members of Default Team.</summary>
+    /// <summary>The board, as two members of Default Team.</summary>
     public class BoardTests
     {
         private readonly string name = Site.NewName("board");

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J21: the access filters, each letting the right users through and turning the rest away.</summary>
+    /// <summary>The access filters, each letting the right users through and turning the rest away.</summary>
     public class FilterTests
     {
         private class FakeRequest : HttpRequestBase

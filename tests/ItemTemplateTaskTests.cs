@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J22: MSBuild runs CreateItemTemplateTask on the example project and makes the template zip.</summary>
+    /// <summary>MSBuild runs CreateItemTemplateTask on the example project and makes the template zip.</summary>
     public class ItemTemplateTaskTests
     {
         [Fact]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J2, J3, J4 and J20, through the running application.</summary>
+    /// <summary>Sign-in, sign-out, forgotten passwords, GetUserId and the page header, through the running application.</summary>
     public class SignInTests
     {
         [Fact]

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J1 and J12, through the running application.</summary>
+    /// <summary>Start and the About page, through the running application.</summary>
     public class StartTests
     {
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J23: the text helpers that the views use, and PagedList paging.</summary>
+    /// <summary>The text helpers that the views use, and PagedList paging.</summary>
     public class UtilitiesTests
     {
         [Fact]
